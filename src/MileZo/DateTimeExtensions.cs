@@ -9,7 +9,7 @@ namespace MileZo
         /// </summary>
         public static long GetEpochSeconds(this DateTime dateTime)
         {
-            return new DateTimeOffset(dateTime).ToUnixTimeSeconds();
+            return new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeSeconds();
         }
 
         /// <summary>
