@@ -124,8 +124,7 @@ namespace MileZo.ApiClients
             }
             responseMessage.EnsureSuccessStatusCode();
 
-            var r = await responseMessage.Content.ReadAsStringAsync();
-            return r;
+            return await responseMessage.Content.ReadAsStringAsync();
         }
 
         protected virtual string JsonSerializeObject(object data)
