@@ -24,7 +24,7 @@ namespace MileZo.ApiClients
         protected abstract HttpClient CreateHttpClient();
 
         /// <summary>
-        /// 序列号配置
+        /// 序列化配置
         /// </summary>
         protected virtual JsonSerializerSettings JsonSerializerSetting { get; }
 
